@@ -37,7 +37,7 @@ public class DelayedAction : MonoBehaviour {
 		}
 	}
 	
-	private void OnStart(){
+	private void Start(){
 		if(enabled && Trigger == ActivationTrigger.OnStart){
 			StartCounter();
 		}

@@ -217,6 +217,8 @@ public class Tools {
 			string R = ReadString(Desc, ref iCurrent, Separator);
 			if (R == ")") break;
 			List.Add( R );
+			// Steps past a closing quote, so a ')' after it ends the list.
+			while (iCurrent < StrLen && Desc [iCurrent] == '\'') iCurrent++;
 		}
 		Value = List.ToArray ();
 		return true;
@@ -271,7 +273,7 @@ public class Tools {
 	}
 	// Returns the number following Key on SettingsDesc or 0 if not found
 	public static float ParseFloat( string SettingsDesc, string Key) {
-		string W = ParseToken(SettingsDesc, Key, ".{}", "0123456789.");
+		string W = ParseToken(SettingsDesc, Key, "{}", "0123456789.");
 		float Val;
 		// An empty or unparsable token gives 0.
 		if (!float.TryParse(W, out Val)) Val = 0;

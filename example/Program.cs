@@ -1,0 +1,45 @@
+// Plays the host's part: builds the main-menu scene in code as the scene file would, lets it
+// wake, runs frames while the mouse moves and is pressed, then quits.
+using System;
+using UnityEngine;
+
+class Program {
+	static GameObject MakeScreen (string name, bool active) {
+		GameObject screen = new GameObject(name);
+		screen.SetActive(active);
+		return screen;
+	}
+
+	static void Main () {
+		GameObject menu = MakeScreen("MenuMGR", false);
+		cMenuMGR mgr = menu.AddComponent<cMenuMGR>();
+		mgr.scr_Campaign = MakeScreen("Campaign", false);
+		new GameObject("SlidingPanel").transform.parent = mgr.scr_Campaign.transform;
+		mgr.scr_CampaignBattleSelection = MakeScreen("CampaignBattleSelection", false);
+		mgr.scr_Multiplayer = MakeScreen("Multiplayer", false);
+		mgr.scr_Presentation = MakeScreen("Presentation", false);
+		mgr.scr_Social = MakeScreen("Social", false);
+		mgr.scr_MainMenu = MakeScreen("MainMenu", true);
+		menu.SetActive(true);
+
+		GameObject sprite = MakeScreen("TrailSprite", false);
+		sprite.AddComponent<UISprite>();
+		GameObject cursor = MakeScreen("Cursor", false);
+		cursor.transform.parent = new GameObject("UI Root").transform;
+		cursor.AddComponent<CustomCursor>().SpritePrefab = sprite.transform;
+		AudioSource brush = cursor.AddComponent<AudioSource>();
+		cursor.SetActive(true);
+
+		new GameObject("UsageTracker").AddComponent<UsageTracker>();
+
+		bool played = false;
+		for (int frame = 0; frame < 120; frame++) {
+			Input.mousePosition = new Vector3(300 + frame * 4, 200 + frame * 2, 0);
+			Input.SetMouseButton(0, frame >= 60);
+			Engine.Frame(1 / 60f);
+			played |= brush.isPlaying;
+		}
+		Console.WriteLine("Cursor head at " + cursor.transform.localPosition + "; brush sound " + (played ? "played" : "did not play"));
+		Engine.Quit();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The campaign map screen.
+/// </summary>
+public class scrMap : MonoBehaviour {
+}
