@@ -4,27 +4,27 @@ using System;
 using UnityEngine;
 
 class Program {
-	static GameObject MakeScreen (string name, bool active) {
+	static GameObject MakeObject (string name, bool active) {
 		GameObject screen = new GameObject(name);
 		screen.SetActive(active);
 		return screen;
 	}
 
 	static void Main () {
-		GameObject menu = MakeScreen("MenuMGR", false);
+		GameObject menu = MakeObject("MenuMGR", false);
 		cMenuMGR mgr = menu.AddComponent<cMenuMGR>();
-		mgr.scr_Campaign = MakeScreen("Campaign", false);
+		mgr.scr_Campaign = MakeObject("Campaign", false);
 		new GameObject("SlidingPanel").transform.parent = mgr.scr_Campaign.transform;
-		mgr.scr_CampaignBattleSelection = MakeScreen("CampaignBattleSelection", false);
-		mgr.scr_Multiplayer = MakeScreen("Multiplayer", false);
-		mgr.scr_Presentation = MakeScreen("Presentation", false);
-		mgr.scr_Social = MakeScreen("Social", false);
-		mgr.scr_MainMenu = MakeScreen("MainMenu", true);
+		mgr.scr_CampaignBattleSelection = MakeObject("CampaignBattleSelection", false);
+		mgr.scr_Multiplayer = MakeObject("Multiplayer", false);
+		mgr.scr_Presentation = MakeObject("Presentation", false);
+		mgr.scr_Social = MakeObject("Social", false);
+		mgr.scr_MainMenu = MakeObject("MainMenu", true);
 		menu.SetActive(true);
 
-		GameObject sprite = MakeScreen("TrailSprite", false);
+		GameObject sprite = MakeObject("TrailSprite", false);
 		sprite.AddComponent<UISprite>();
-		GameObject cursor = MakeScreen("Cursor", false);
+		GameObject cursor = MakeObject("Cursor", false);
 		cursor.transform.parent = new GameObject("UI Root").transform;
 		cursor.AddComponent<CustomCursor>().SpritePrefab = sprite.transform;
 		AudioSource brush = cursor.AddComponent<AudioSource>();
