@@ -20,6 +20,7 @@ public class SequenceFader : MonoBehaviour {
 		
 		// Starting at -1 makes the first EnableNextChild land on child 0.
 		CurrentEnabledChild = -1;
+		nextWidgets = null;
 		
 		// Child 0 starts at MaxAlpha and every other child at 0.
 		for (int i = 0, imax = transform.childCount; i < imax; ++i) {
@@ -67,7 +68,7 @@ public class SequenceFader : MonoBehaviour {
 		float delta = Time.realtimeSinceStartup - transitionStartTime;
 		if(delta >= ChildTransitionTime){
 			EnableNextChild();
-		} else if(delta <= TransitionTime) {
+		} else if(delta - RealTime.deltaTime <= TransitionTime) {
 			UpdateAlphas();
 		}
 	}

@@ -73,6 +73,7 @@ public class UsageTracker : MonoBehaviour {
 		Label = WWW.EscapeURL (Label);
 		Event = WWW.EscapeURL (Event);
 		Action = WWW.EscapeURL (Action);
+		Category = WWW.EscapeURL (Category);
 		
 		// The Google request needs Instance for its settings and to run the coroutine.
 		if(Instance == null){
