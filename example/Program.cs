@@ -5,9 +5,9 @@ using UnityEngine;
 
 class Program {
 	static GameObject MakeObject (string name, bool active) {
-		GameObject screen = new GameObject(name);
-		screen.SetActive(active);
-		return screen;
+		GameObject go = new GameObject(name);
+		go.SetActive(active);
+		return go;
 	}
 
 	static void Main () {
