@@ -100,17 +100,17 @@ public class UsageTracker : MonoBehaviour {
 		parameters["utmp"] = Instance.applicationName;
 		
 		// Packs site, visitor, first, previous and current session times, and the visit count.
-		string zValues = string.Format("__utma={0}.{1}.{2}.{3}.{4}.{5};", 
+		string aValues = string.Format("__utma={0}.{1}.{2}.{3}.{4}.{5};", 
 		                               siteId, cookieId, firstSessionStart, lastSessionStart, sessionStart, visits);
 		
 		string bValues = string.Format("__utmb={0};", siteId);
 		
 		string cValues = string.Format("__utmc={0};", siteId);
 		
-		string xValues = string.Format("__utmz={0}.{1}.{2}.1.utmccn=(direct)|utmcsr=(direct)|utmcmd=(none);",
+		string zValues = string.Format("__utmz={0}.{1}.{2}.1.utmccn=(direct)|utmcsr=(direct)|utmcmd=(none);",
 		                               siteId, Epoch(), visits);
 		
-		parameters["utmcc"] = WWW.EscapeURL(string.Format("{0}+{1}+{2}+{3}", zValues, bValues, cValues, xValues));
+		parameters["utmcc"] = WWW.EscapeURL(string.Format("{0}+{1}+{2}+{3}", aValues, bValues, cValues, zValues));
 		
 		if(!string.IsNullOrEmpty(Category)){
 			if(string.IsNullOrEmpty (Event)){
