@@ -51,7 +51,7 @@ public class Tools {
 		return Token;
 	}
 
-	private static string DelimiterNumber = "0123456789";
+	private static string Digits = "0123456789";
 	/// <summary>
 	/// Skips to the first digit, and a '-' just before that digit makes the result negative. For
 	/// example, "x=-12," gives -12 with iStart left on ','. With no digit the result is 0 and
@@ -59,16 +59,16 @@ public class Tools {
 	/// </summary>
 	public static int ReadInt(string Desc, ref int iStart){
 		int StrLen = Desc.Length;
-		while ((iStart < StrLen) && (DelimiterNumber.IndexOf (Desc [iStart]) < 0))
+		while ((iStart < StrLen) && (Digits.IndexOf (Desc [iStart]) < 0))
 			iStart += 1;
 		int Sign = 1;
 		if (iStart > 0 && Desc [iStart - 1] == '-')
 			Sign = -1;
 		int Value = 0;
-		int Delim = 0;
+		int Digit = 0;
 		
-		while ((iStart < StrLen) && (Delim = DelimiterNumber.IndexOf(Desc[iStart]))>=0){
-			Value = Value * 10 + Delim;
+		while ((iStart < StrLen) && (Digit = Digits.IndexOf(Desc[iStart]))>=0){
+			Value = Value * 10 + Digit;
 			
 			iStart+=1;
 		}
@@ -82,7 +82,7 @@ public class Tools {
 	/// </summary>
 	public static float ReadFloat(string Desc, ref int iStart){
 		int StrLen = Desc.Length;
-		while ((iStart < StrLen) && (DelimiterNumber.IndexOf (Desc [iStart]) < 0))
+		while ((iStart < StrLen) && (Digits.IndexOf (Desc [iStart]) < 0))
 			iStart += 1;
 		
 		int Sign = 1;
@@ -90,10 +90,10 @@ public class Tools {
 			Sign = -1;
 
 		float Value = 0;
-		int Delim = 0;
+		int Digit = 0;
 		
-		while ((iStart < StrLen) && (Delim = DelimiterNumber.IndexOf(Desc[iStart]))>=0){
-			Value = Value * 10 + Delim;
+		while ((iStart < StrLen) && (Digit = Digits.IndexOf(Desc[iStart]))>=0){
+			Value = Value * 10 + Digit;
 			
 			iStart+=1;
 		}
@@ -101,8 +101,8 @@ public class Tools {
 		if (iStart < StrLen && Desc[iStart] == '.'){
 			iStart+=1;
 			float Fraction = .1f;
-			while ((iStart < StrLen) && (Delim = DelimiterNumber.IndexOf(Desc[iStart]))>=0){
-				Value += (float)Delim * Fraction;
+			while ((iStart < StrLen) && (Digit = Digits.IndexOf(Desc[iStart]))>=0){
+				Value += Digit * Fraction;
 			
 				Fraction/=10;
 				
@@ -273,18 +273,18 @@ public class Tools {
 	}
 	// Returns the number following Key on SettingsDesc or 0 if not found
 	public static float ParseFloat( string SettingsDesc, string Key) {
-		string W = ParseToken(SettingsDesc, Key, "{}", "0123456789.");
+		string Token = ParseToken(SettingsDesc, Key, "{}", "0123456789.");
 		float Val;
 		// An empty or unparsable token gives 0.
-		if (!float.TryParse(W, out Val)) Val = 0;
+		if (!float.TryParse(Token, out Val)) Val = 0;
 		return Val;
 	}
 	// Returns the number following Key on SettingsDesc or 0 if not found
 	public static int ParseInt( string SettingsDesc, string Key) {
-		string W = Tools.ParseToken(SettingsDesc, Key, ".{}", "0123456789");
+		string Token = ParseToken(SettingsDesc, Key, ".{}", Digits);
 		int Val;
 		// For example, "count=12}" gives 12.
-		if (!int.TryParse(W, out Val)) Val = 0;
+		if (!int.TryParse(Token, out Val)) Val = 0;
 		return Val;
 	}
 }
