@@ -40,17 +40,17 @@ public class CustomCursor : MonoBehaviour {
 		// Pull speed is 1100 units per second of real time, so a 0.016 s frame gives 17.6.
 		float Speed = MovementDelta * 1100;
 		for (int i=1; i<TrailSteps.Length; i++) {
-			Vector3 RetentVector = TrailSteps [i].localPosition - TrailSteps [i - 1].localPosition;
-			float Diff = RetentVector.magnitude;
+			Vector3 GapVector = TrailSteps [i].localPosition - TrailSteps [i - 1].localPosition;
+			float Diff = GapVector.magnitude;
 			// Each gap shrinks by Speed times ((26 - i) / 20)^3. For i=1 that factor is about
 			// 1.95, and for i=19 about 0.04, so the tail closes its gaps more slowly.
 			Diff = Mathf.Max (0, Diff - Speed * Mathf.Pow ((TrailSteps.Length * 1.3f - i) / TrailSteps.Length, 3));
 			// A gap never exceeds MaxSeparation (10 units).
-			RetentVector = RetentVector.normalized * Mathf.Min (Diff, MaxSeparation);
+			GapVector = GapVector.normalized * Mathf.Min (Diff, MaxSeparation);
 			
 			// After 3 seconds without movement the steps are pushed 100000 units right, off
 			// screen.
-			TrailSteps [i].localPosition = TrailSteps [i - 1].localPosition + RetentVector + Vector3.right * (TimeAfterMovement > 3 ? 100000 : 0);
+			TrailSteps [i].localPosition = TrailSteps [i - 1].localPosition + GapVector + Vector3.right * (TimeAfterMovement > 3 ? 100000 : 0);
 			TrailStepsSprites [i].color = NewColor;
 		}
 		if (TimeAfterMovement > 3) {
@@ -128,7 +128,7 @@ public class CustomCursor : MonoBehaviour {
 
 			float Random_Angle = Random.Range(0, 360);
 			// Step size shrinks linearly from 1 to 0.5. For example, step 10 gives 0.75.
-			float Scale = Mathf.Lerp(1, .5f, ((float)i/(float)TrailSteps.Length));
+			float Scale = Mathf.Lerp(1, .5f, ((float)i/TrailSteps.Length));
 
 			AddChild(Base.transform, true, Random_Angle, Scale);
 			AddChild(Base.transform, false, Random_Angle, Scale);
